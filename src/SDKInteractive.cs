@@ -54,7 +54,7 @@ public class SDKInteractive : Singleton<SDKInteractive>
 	
 	private int coins;
 
-	private int playGameNum = 0;
+	private static int playGameNum = 0;
 
     int z = 0;
 
