@@ -1,4 +1,4 @@
 using UnityEngine;
 
-public enum GameControlState { MENU, PLAYING, PAUSE, END }
+public enum GameControlState { BEFORE_START, MENU, PLAYING, PAUSE, END }
 public enum GameState { WAIT, MOVE }
