@@ -80,14 +80,4 @@ public class LibraryTests : Play
         Assert.True(Saver.GetFirstShare());
         Assert.Equal((reset + 4 * 86400).ToString(), Saver.GetUpdateTime());
     }
-
-    string Capture(Action action)
-    {
-        var writer = new System.IO.StringWriter();
-        var old = Console.Out;
-        Console.SetOut(writer);
-        action();
-        Console.SetOut(old);
-        return writer.ToString();
-    }
 }

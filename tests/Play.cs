@@ -21,7 +21,6 @@ public class Play : IDisposable
 
     public Play()
     {
-        AndroidJavaObject.answers.Clear();
         foreach (var a in answers) AndroidJavaObject.answers[a.Key] = a.Value;
         Application.platform = RuntimePlatform.Android;
         typeof(SDKInteractive).GetField("playGameNum", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
@@ -49,6 +48,17 @@ public class Play : IDisposable
         return output.ToString().Substring(from);
     }
 
+    /// <summary>What the action prints.</summary>
+    public static string Capture(Action action)
+    {
+        StringWriter writer = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(writer);
+        action();
+        Console.SetOut(old);
+        return writer.ToString();
+    }
+
     /// <summary>From the start screen into a run whose ball has landed.</summary>
     public void ToGame() { Do("wait 3", "click UIStart.OnChangeScene", "wait 1"); }
 
@@ -56,6 +66,7 @@ public class Play : IDisposable
     public static playerScript Ball { get { return Object("Ball").GetComponent<playerScript>(); } }
     public static GameControlState State { get { return GameManager._intance.gameState; } }
     public static string Text(string name) { Text t = Host.Find<Text>(name); return t == null ? null : t.text; }
+    public static string Tip { get { return PlayerLoop.AllObjects().Last(g => g.name == "txt_tipsInfo" && g.activeInHierarchy).GetComponent<Text>().text; } }
     public static bool Shown(string button) { Button b = Host.Find<Button>(button); return b != null && b.enabled; }
     public static int Coins { get { return PlayerPrefs.GetInt("TotalGoldNum"); } }
 
