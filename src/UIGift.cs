@@ -92,7 +92,7 @@ public class UIGift : MonoBehaviour
         int minIndex = (rightTimeM + hourIndex * 60) - lastTimeM;
         int secIndex = (rightTimeS - lastTiemS) + minIndex * 60;
 
-        RemainSec = GiftNeedMin * 60 - minIndex * 60 - secIndex;
+        RemainSec = GiftNeedMin * 60 - secIndex;
 
 
             if (RemainSec >= GiftNeedMin * 60)
