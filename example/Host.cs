@@ -127,7 +127,7 @@ public static class Host
         playerScript ball = Active<playerScript>().FirstOrDefault();
         if (ball == null) return;
         Vector3 p = ball.transform.position;
-        Console.WriteLine("ball: " + GameManager._intance.gameState + " score " + ball.scoreText.text + " lane " + Math.Round(p.x / 2) + " z " + p.z.ToString("0.0") + " speed " + GameManager._intance.currentSpeed);
+        Console.WriteLine("ball: " + GameManager._intance.gameState + " score " + ball.scoreText.text + " lane " + Math.Round(p.x / 2) + " z " + p.z.ToString("0.0") + " speed " + GameManager._intance.currentSpeed + " look " + ball.GetComponent<Renderer>().material.name);
         foreach (var row in RowsAhead(ball).Take(8)) Console.WriteLine("  z " + row.Key.ToString("0.0").PadLeft(6) + ": " + string.Join(" ", row.Value));
     }
 
