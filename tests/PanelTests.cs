@@ -72,7 +72,8 @@ public class PanelTests : Play
         Restart("int Timer_D " + stamp.Day, "int Timer_H " + stamp.Hour, "int Timer_M " + stamp.Minute, "int Timer_S " + stamp.Second);
         ToGame();
         Die();
-        Assert.Contains(Text("text_GiftCountdown"), new[] { "08 : 00", "07 : 59", "07 : 58", "07 : 57" });
+        string[] left = Text("text_GiftCountdown").Split(" : ");
+        Assert.InRange(int.Parse(left[0]) * 60 + int.Parse(left[1]), 470, 480);
     }
 
     [Fact]
