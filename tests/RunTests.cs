@@ -55,6 +55,9 @@ public class RunTests : Play
         Assert.All(tiles.Where(t => t.transform.position.z < ball - 10), t => Assert.Equal(-8f, t.transform.position.y));
         Assert.All(tiles.Where(t => t.transform.position.z > ball + 10 && t.transform.position.z < ball + 60), t => Assert.Equal(0f, t.transform.position.y));
         Assert.All(tiles.Where(t => t.transform.position.z > ball + 100), t => Assert.Equal(12f, t.transform.position.y));
+        var coins = PlayerLoop.AllObjects().Where(g => g.tag == "colorGold" && g.transform.parent != null && g.transform.parent.tag.StartsWith("plane")).ToList();
+        Assert.All(coins.Where(c => c.transform.position.z < ball - 10), c => Assert.Equal(-8f, c.transform.position.y));
+        Assert.All(coins.Where(c => c.transform.position.z > ball + 10 && c.transform.position.z < ball + 60), c => Assert.Equal(0.75f, c.transform.position.y));
         Assert.Contains(PlayerLoop.AllObjects(), g => g.tag == "post" && Math.Abs(g.transform.position.x) == 7);
         Assert.Contains(PlayerLoop.AllObjects(), g => g.name == "wall" && g.transform.position.z > 200);
     }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -258,10 +257,8 @@ namespace UnityEngine
             try { more = body.MoveNext(); }
             catch (Exception e) { PlayerLoop.LogException(e); more = false; }
             if (!more) { owner.routines.Remove(this); return false; }
-            notBefore = PlayerLoop.frame + 1;
             atEndOfFrame = body.Current is WaitForEndOfFrame;
-            if (atEndOfFrame && PlayerLoop.inEndOfFrame) notBefore = PlayerLoop.frame + 1;
-            else if (atEndOfFrame) notBefore = PlayerLoop.frame;
+            notBefore = atEndOfFrame && !PlayerLoop.inEndOfFrame ? PlayerLoop.frame : PlayerLoop.frame + 1;
             if (body.Current is WaitForSeconds w) { float until = Time.time + w.seconds; ready = () => Time.time >= until - 1e-4f; }
             else if (body.Current is WaitForSecondsRealtime r) { float until = Time.unscaledTime + r.seconds; ready = () => Time.unscaledTime >= until - 1e-4f; }
             else ready = () => true;
