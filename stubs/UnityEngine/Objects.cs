@@ -86,10 +86,18 @@ namespace UnityEngine
         public bool activeSelf { get { return m_active; } }
         public bool activeInHierarchy { get { return m_active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
+        /// <summary>Wakes the scripts that become active; the coroutines of those that go inactive stop.</summary>
         public void SetActive(bool value)
         {
             m_active = value;
             if (activeInHierarchy) PlayerLoop.Awaken(this);
+            else if (!value) StopCoroutines();
+        }
+
+        void StopCoroutines()
+        {
+            foreach (Component c in components) if (c is MonoBehaviour b) b.routines.Clear();
+            foreach (Transform t in transform.children) t.gameObject.StopCoroutines();
         }
 
         public T GetComponent<T>()

@@ -89,8 +89,7 @@ namespace UnityEngine
 
         static void Resume(Routine r)
         {
-            if (r.owner == null || !r.owner.gameObject.activeInHierarchy) { r.owner.routines.Remove(r); return; }
-            if (frame >= r.notBefore && r.ready()) r.Step();
+            if (r.owner.routines.Contains(r) && frame >= r.notBefore && r.ready()) r.Step();
         }
 
         /// <summary>The scripts of every active object, in creation order.</summary>
