@@ -43,20 +43,15 @@ public class Play : IDisposable
     /// <summary>Runs the commands and returns what they printed.</summary>
     public string Do(params string[] commands)
     {
-        int from = output.GetStringBuilder().Length;
-        foreach (string c in commands) Host.Execute(c);
-        return output.ToString().Substring(from);
+        return Capture(() => { foreach (string c in commands) Host.Execute(c); });
     }
 
     /// <summary>What the action prints.</summary>
-    public static string Capture(Action action)
+    public string Capture(Action action)
     {
-        StringWriter writer = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(writer);
+        int from = output.GetStringBuilder().Length;
         action();
-        Console.SetOut(old);
-        return writer.ToString();
+        return output.ToString().Substring(from);
     }
 
     /// <summary>From the start screen into a run whose ball has landed.</summary>
