@@ -54,8 +54,9 @@ public static class Host
                 FingerGestures.FingerDown(new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)));
                 break;
             case "click":
-                Button button = Find<Button>(line.Trim().Substring(6));
-                if (button == null || !button.enabled) { Console.WriteLine("no active button " + line.Trim().Substring(6)); return; }
+                string name = line.Trim().Substring(6);
+                Button button = Find<Button>(name);
+                if (button == null || !button.enabled) { Console.WriteLine("no active button " + name); return; }
                 Input.touchCount = 1;
                 button.onClick.Invoke();
                 break;

@@ -80,7 +80,7 @@ public class Play : IDisposable
             char[] here = rows[0].Value, next = rows[1].Value;
             int target = lane;
             if (!survive) target = Array.FindIndex(here.Concat(next).ToArray(), c => c == 'B') % 3;
-            else if (next[lane] == 'B' || next[lane] != '$')
+            else if (next[lane] != '$')
             {
                 var safe = Enumerable.Range(0, 3).Where(l => here[l] != 'B' && next[l] != 'B').OrderBy(l => (next[l] == '$' ? 0 : 4) + Math.Abs(l - lane));
                 if (safe.Any()) target = safe.First();

@@ -42,7 +42,7 @@ namespace DG.Tweening
             if (!started) { started = true; begin(); }
             if (loops >= 0 && t >= duration * loops)
             {
-                apply(loops > 0 && loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : 1);
+                apply(1);
                 if (onComplete != null) onComplete();
                 return true;
             }
