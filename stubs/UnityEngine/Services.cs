@@ -143,7 +143,7 @@ namespace UnityEngine
     public class Camera : Behaviour { public Color backgroundColor; }
     public class Animator : Behaviour { public float speed = 1; }
     public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh { get { return mesh; } } }
-    public class Renderer : Component { public Material material; public bool enabled = true; }
+    public class Renderer : Component { public Material material = new Material { name = "default" }; public bool enabled = true; }
     public class MeshRenderer : Renderer { }
 
     public static class ScreenCapture
