@@ -229,7 +229,6 @@ public static class Scenes
         role.m_role = UI("role", prefabs, true, typeof(Image), typeof(Button));
         role.contant = (RectTransform)UI("contant", result).transform;
         role.center = (RectTransform)UI("center", result).transform;
-        role.center.anchoredPosition = new Vector2(-900, 0);
         for (int i = 0; i < 10; i++) role.spr_roles[i] = new Sprite { name = "role" + i };
         role.purchase_prise = Btn("UI_Role.unlockRole", result, role.unlockRole).gameObject;
         Label("price", role.purchase_prise, "5000");

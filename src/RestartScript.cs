@@ -236,6 +236,7 @@ public class RestartScript : MonoBehaviour
     private void CanClickVideo()
     {
         circle2.gameObject.SetActive(true);
+        circle2.GetComponent<Button>().enabled = true;
         circle2.GetComponent<Animator>().speed = 1;
         txt_VideoCountdown.text = string.Empty;
         // Stops the per-second countdown once the video can be claimed.

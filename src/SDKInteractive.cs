@@ -327,7 +327,7 @@ public class SDKInteractive : Singleton<SDKInteractive>
     public void UpdateTotalGoldNum(int addCoins)
     {
         coins += addCoins;
-        Saver.SetCoin(coins);
+        Saver.SetCoin(Saver.GetCoin() + addCoins);
         txt_totalCoin.text = coins.ToString();
         txt_shopCoin.text = coins.ToString();
         txt_signCoin.text = coins.ToString();

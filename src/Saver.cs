@@ -198,8 +198,8 @@ public static class Saver
 
         //播放出来
         string GoldNum = string.Format("{0}{1}:{2}{3}:{4}{5}",
-            h.Length == 2 ? int.Parse(h.Substring(0, 1)) : 0,
-            h.Length == 2 ? int.Parse(h.Substring(1, 1)) : int.Parse(h.Substring(0, 1)),
+            h.Length >= 2 ? int.Parse(h.Substring(0, h.Length - 1)) : 0,
+            h.Length >= 2 ? int.Parse(h.Substring(h.Length - 1, 1)) : int.Parse(h.Substring(0, 1)),
              m.Length == 2 ? int.Parse(m.Substring(0, 1)) : 0,
             m.Length == 2 ? int.Parse(m.Substring(1, 1)) : int.Parse(m.Substring(0, 1)),
             s.Length == 2 ? int.Parse(s.Substring(0, 1)) : 0,

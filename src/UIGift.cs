@@ -88,6 +88,7 @@ public class UIGift : MonoBehaviour
         int rightTimeS = drightTime.Second;
 
         int dayIndex = rightTimeD - lastTimerDay;
+        if (dayIndex < 0) dayIndex += DateTime.DaysInMonth(drightTime.AddMonths(-1).Year, drightTime.AddMonths(-1).Month);
         int hourIndex = (rightTimeH + dayIndex * 24) - lastTimeH;
         int minIndex = (rightTimeM + hourIndex * 60) - lastTimeM;
         int secIndex = (rightTimeS - lastTiemS) + minIndex * 60;

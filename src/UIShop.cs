@@ -79,6 +79,8 @@ public class UIShop : MonoBehaviour
                 if (Saver.GetFirstPay(num))
                 {
                     firstTips.SetActive(true);
+                    firstTips.transform.DOKill();
+                    firstTips.transform.localScale = Vector3.one;
                     firstTips.transform.DOScale(0.8f, 0.5f).From().SetEase(Ease.Linear).SetLoops(-1,LoopType.Yoyo);
                     txt_firstTips.text = "首冲双倍";
 

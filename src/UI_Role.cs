@@ -108,8 +108,9 @@ public class UI_Role : MonoBehaviour
         LerpToBtnScale();
         if (!dragging)
         {
-            // Target content x is minus index times spacing, e.g. index 3 gives -600.
-            LerpToBtn(Constant.ROLE_INDEX * -btnDistance);
+            // Target content x brings the item to the centre: the row's 4.5-item offset minus index
+            // times spacing, e.g. index 3 gives 300.
+            LerpToBtn((int)(4.5f * btnDistance) - Constant.ROLE_INDEX * btnDistance);
         }
         else
         {

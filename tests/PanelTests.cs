@@ -110,7 +110,9 @@ public class PanelTests : Play
         Die();
         Do("click UISign.OnClickHide", "wait 1", "drag contant -650", "wait 2");
         Assert.Equal(3, Constant.ROLE_INDEX);
-        Assert.InRange(((RectTransform)Object("contant").transform).anchoredPosition.x, -605, -595);
+        Assert.InRange(((RectTransform)Object("contant").transform).anchoredPosition.x, 295, 305);
+        Do("drag contant 0", "wait 2");
+        Assert.Equal(3, Constant.ROLE_INDEX);
         Assert.True(Shown("UI_Role.unlockRole"));
         int coins = Coins;
         Do("click UI_Role.unlockRole", "wait 1");

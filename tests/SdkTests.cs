@@ -28,6 +28,7 @@ public class SdkTests : Play
         Assert.InRange(string.Compare(Text("txt_VideoCountdown"), "00:02:59"), -1, 0);
         Do("wait 180");
         Assert.Equal("", Text("txt_VideoCountdown") ?? "");
+        Assert.True(Shown("RestartScript.OnClickVideo"));
         Do("click SDKInteractive.OnChangeScene", "wait 1");
         Die();
         Assert.True(Shown("RestartScript.OnClickVideo"));

@@ -1,7 +1,7 @@
 // Stand-in for the DOTween tweening library (not its code): the tweens that src/ starts, run on
 // scaled frame time by one kept object's Update, with delay, ease, From(), Yoyo loops and
 // OnComplete. A tween ends on exactly its end value, goes on while its target is inactive and is
-// dropped when its target is destroyed.
+// dropped when its target is destroyed or DOKill is called on it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -110,6 +110,8 @@ namespace DG.Tweening
             return Add(t, () => Get(get(t), axis), v => { Vector3 p = get(t); if (axis == 0) p.x = v; else if (axis == 1) p.y = v; else p.z = v; set(t, p); }, end, duration, (a, b, f) => a + (b - a) * f);
         }
 
+        internal static int Kill(UnityEngine.Object target) { return tweens.RemoveAll(t => t.target == target); }
+
         static float Get(Vector3 v, int axis) { return axis == 0 ? v.x : axis == 1 ? v.y : v.z; }
 
         /// <summary>Random offsets that fade out and end where the value began.</summary>
@@ -132,6 +134,7 @@ namespace DG.Tweening
         public static Tweener DOMoveY(this Transform t, float endValue, float duration) { return DOTween.Axis(t, k => k.position, (k, v) => k.position = v, 1, endValue, duration); }
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration) { return DOTween.Axis(t, k => k.localPosition, (k, v) => k.localPosition = v, 0, endValue, duration); }
         public static Tweener DOScaleX(this Transform t, float endValue, float duration) { return DOTween.Axis(t, k => k.localScale, (k, v) => k.localScale = v, 0, endValue, duration); }
+        public static int DOKill(this Component t) { return DOTween.Kill(t); }
         public static Tweener DOScale(this Transform t, float endValue, float duration) { return t.DOScale(new Vector3(endValue, endValue, endValue), duration); }
 
         public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
