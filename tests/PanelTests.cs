@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Daily sign-in, the timed gift, settings and the role picker (jobs 11, 12, 13, 16).</summary>
+/// <summary>Daily sign-in, the timed gift, settings and the role picker.</summary>
 public class PanelTests : Play
 {
     static readonly int[] rewards = { 100, 100, 300, 200, 200, 200, 500 };

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start screen and the run, played through the example's commands (jobs 1-8).</summary>
+/// <summary>The start screen and the run, played through the example's commands.</summary>
 public class RunTests : Play
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The result screen's videos, share and rating, the shop, redeem code, about and the clock (jobs 9, 10, 14, 15, 17).</summary>
+/// <summary>The result screen's videos, share and rating, the shop, redeem code, about and the clock.</summary>
 public class SdkTests : Play
 {
     void ToResult()
