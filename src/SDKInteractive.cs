@@ -347,7 +347,7 @@ public class SDKInteractive : Singleton<SDKInteractive>
 	{
 		for (int i = 0; i < 10; i++) 
 		{
-			GameObject gird_movingGem_clone = Instantiate (ojb_coin) as GameObject;
+			GameObject gird_movingGem_clone = Instantiate (ojb_coin);
 			gird_movingGem_clone.transform.SetParent (gird_movingCoin);
 			gird_movingGem_clone.transform.localPosition = Vector3.zero;
 			gird_movingGem_clone.transform.localScale = Vector3.one;
@@ -431,7 +431,7 @@ public class SDKInteractive : Singleton<SDKInteractive>
 	{
 		GetResAnimArgs e = gra;
 
-		GameObject clone = (GameObject)Instantiate (tipsAnimPre);
+		GameObject clone = Instantiate (tipsAnimPre);
 		clone.GetComponent<GetResAnim> ().Init (e);
 		clone.transform.SetParent (this.transform);
 		clone.transform.localPosition = new Vector3 (0, 200, 0);

@@ -91,7 +91,7 @@ public class changePosition : MonoBehaviour {
 		//家券瘤巩合
 		for (int i = 0; i < row; i++) {
 			for (int j=0; j<col; j++){
-				floorBlockArray[i*col+j]=Instantiate(floorBlock_1) as GameObject;
+				floorBlockArray[i*col+j]=Instantiate(floorBlock_1);
 				// With integer halves col/2 = 1 and row/2 = 2, columns land at x -2, 0, 2 and rows
 				// at z -8, -4, 0, 4, 8 around the slab.
 				floorBlockArray[i*col+j].transform.position=new Vector3((j-col/2)*colSpace,0.0f,rowSpace*(i-row/2))+transform.position;
@@ -227,7 +227,7 @@ public class changePosition : MonoBehaviour {
 			wallDistance += 20;
 				
 			for (int k=-1; k<=1; k++){
-				walls[k+1]=Instantiate(obj_wall) as GameObject;
+				walls[k+1]=Instantiate(obj_wall);
 				// The walls stand at x -2, 0, 2 and 17.75 behind this slab's center, so they are
 				// placed over plane2's tiles.
 				walls[k+1].transform.position= new Vector3(k*colSpace,1.25f,-(rowSpace*4+1.75f)) +  transform.position ;
@@ -313,7 +313,7 @@ public class changePosition : MonoBehaviour {
 					if(floorBlockArray [i * col +j].tag == playerTransform .tag  && Random.Range(1,5) < 3  && i != row-1){ //橇饭捞绢客 鞍篮 浆栏肺 鞍大佬 积己	
 						
 						
-						golds[i * col+j] = Instantiate ( cubes) as GameObject;
+						golds[i * col+j] = Instantiate ( cubes);
 						// Coins start at height 12 and inactive, then rise with their tile in
 						// dropDown.
 						golds[i * col+j].transform.position =new Vector3((j-col/2)*colSpace,12.0f,rowSpace*(i-row/2))+transform.position;
@@ -466,7 +466,7 @@ public class changePosition : MonoBehaviour {
 		for (int k=0; k<3; k++){
 			Destroy(walls[k],2f);
 
-			GameObject coll=  Instantiate(partic_collisionWall) as GameObject;
+			GameObject coll=  Instantiate(partic_collisionWall);
 			coll.transform.position= new Vector3((k-1)*colSpace,0.25f,-(rowSpace*4+1.75f)) +  transform.position ;
 			coll.transform .parent=walls[k].transform;
 
@@ -485,16 +485,16 @@ public class changePosition : MonoBehaviour {
 			GameObject  posts;
 			switch (GameManager._intance.PostIndex) {
 			case 1:
-				posts = Instantiate (cube_post) as GameObject;
+				posts = Instantiate (cube_post);
 				break;
 			case 2:
-				posts = Instantiate (cube_post2) as GameObject;
+				posts = Instantiate (cube_post2);
 				break;
 			case 3:
-				posts = Instantiate (cube_post3) as GameObject;
+				posts = Instantiate (cube_post3);
 				break;
 			default:
-				posts = Instantiate (cube_post) as GameObject;
+				posts = Instantiate (cube_post);
 				break;
 					
 			}

@@ -139,7 +139,7 @@ public class playerScript : MonoBehaviour {
                 Singleton<Sound>.Instance.PlayEffect("coin");
                 Destroy (other.gameObject);
 				
-				GameObject go = Instantiate (collectionEffects) as GameObject;
+				GameObject go = Instantiate (collectionEffects);
 				go.transform.position  = new Vector3 (transform.position.x,transform.position.y,transform.position.z);
 				go.transform.parent = origin.transform;
 				Destroy (go,5f);				
@@ -205,7 +205,7 @@ public class playerScript : MonoBehaviour {
 
 		if (GameManager._intance.gameState == GameControlState.PLAYING) {
 
-            GameObject go = Instantiate(moveEffects) as GameObject;
+            GameObject go = Instantiate(moveEffects);
             go.transform.position  = new Vector3 (transform.position.x,transform.position.y,transform.position.z);
             go.transform.parent = origin.transform;
             Destroy(go,1f);
@@ -296,7 +296,7 @@ public class playerScript : MonoBehaviour {
 		transform.DOScaleX(1, 0.5f).OnComplete(ToCompleteInterface);
 		gameObject.SetActive(false);
 		
-		GameObject go1 = Instantiate (playDeath) as GameObject;
+		GameObject go1 = Instantiate (playDeath);
 		go1.transform.position = new Vector3 (transform.position.x,transform.position.y,transform.position.z);
 		go1.transform.parent = origin.transform;
         
