@@ -80,9 +80,7 @@ public class RestartScript : MonoBehaviour
         set 
         { 
             m_remainSec = value; 
-            string t = string.Empty;
-            t = Saver.TimeCycle(m_remainSec);    //转换时间格式
-            txt_VideoCountdown.text = t;
+            txt_VideoCountdown.text = Saver.TimeCycle(m_remainSec);    //转换时间格式
 
             if (m_remainSec <= 0)
             {

@@ -429,19 +429,17 @@ public class SDKInteractive : Singleton<SDKInteractive>
 
 	public void ShowTipsAnim(GetResAnimArgs gra)
 	{
-		GetResAnimArgs e = gra;
-
 		GameObject clone = Instantiate (tipsAnimPre);
-		clone.GetComponent<GetResAnim> ().Init (e);
+		clone.GetComponent<GetResAnim> ().Init (gra);
 		clone.transform.SetParent (this.transform);
 		clone.transform.localPosition = new Vector3 (0, 200, 0);
 		clone.transform.localScale = Vector3.one;
         Destroy(clone, 2);
-        if (e.resCount != null) 
+        if (gra.resCount != null) 
 		{
 			// Any non-null resCount must be a numeric string, or int.Parse throws after the tip is
 			// shown.
-			StartCoroutine (OnEndMoveToGem (int.Parse(e.resCount)));
+			StartCoroutine (OnEndMoveToGem (int.Parse(gra.resCount)));
 		} 
 	}
 

@@ -197,7 +197,7 @@ public static class Saver
         string s = (time % 60).ToString();
 
         //播放出来
-        string GoldNum = string.Format("{0}{1}:{2}{3}:{4}{5}",
+        return string.Format("{0}{1}:{2}{3}:{4}{5}",
             h.Length >= 2 ? int.Parse(h.Substring(0, h.Length - 1)) : 0,
             h.Length >= 2 ? int.Parse(h.Substring(h.Length - 1, 1)) : int.Parse(h.Substring(0, 1)),
              m.Length == 2 ? int.Parse(m.Substring(0, 1)) : 0,
@@ -205,8 +205,6 @@ public static class Saver
             s.Length == 2 ? int.Parse(s.Substring(0, 1)) : 0,
             s.Length == 2 ? int.Parse(s.Substring(1, 1)) : int.Parse(s.Substring(0, 1))
             );
-
-        return GoldNum;
     }
 
     #endregion
@@ -230,8 +228,7 @@ public static class Saver
     public static int GetNowTime()
     {
         // int.Parse works only while the Unix time fits in 32 bits; past that the parse throws.
-        int nowTimer = int.Parse(GetTimeStamp());
-        return nowTimer;
+        return int.Parse(GetTimeStamp());
     }
 
     //获取当前时间戳

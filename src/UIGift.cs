@@ -20,8 +20,6 @@ public class UIGift : MonoBehaviour
         {
             m_remainSec = value;
 
-            string strTimes = string.Empty;
-
             string strMin = string.Empty;
             if((m_remainSec / 60) < 10)
             {
@@ -42,9 +40,7 @@ public class UIGift : MonoBehaviour
                 strSec = (m_remainSec % 60).ToString();
             }
 
-            strTimes = string.Format("{0} : {1}", strMin, strSec);
-
-            texGift.text = strTimes;
+            texGift.text = string.Format("{0} : {1}", strMin, strSec);
 
             if(m_remainSec <= 0)
             {

@@ -39,8 +39,7 @@ public class UI_Role : MonoBehaviour
         // entries. Any image list set in the inspector is replaced.
         int count = 10;
         image = new Image[count];
-        int imageLen = image.Length;
-        distanceArr = new float[imageLen];
+        distanceArr = new float[image.Length];
 
         Constant.ROLE_INDEX = PlayerPrefs.GetInt("ROLE_INDEX", 0);
 
