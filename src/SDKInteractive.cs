@@ -56,11 +56,11 @@ public class SDKInteractive : Singleton<SDKInteractive>
 
 	private static int playGameNum = 0;
 
-    int z = 0;
+    int screenshotIndex = 0;
 
-	private bool m_HasTyrOutVideo;
+	private bool m_HasTryOutVideo;
 
-	public bool HasTyrOutVideo { get {return m_HasTyrOutVideo;} }
+	public bool HasTryOutVideo { get {return m_HasTryOutVideo;} }
 
     void Start()
 	{
@@ -185,7 +185,7 @@ public class SDKInteractive : Singleton<SDKInteractive>
 			break;
 		
 		case "tryout":
-			m_HasTyrOutVideo = true;
+			m_HasTryOutVideo = true;
 			break;
 		
 		case "relive":
@@ -461,9 +461,9 @@ public class SDKInteractive : Singleton<SDKInteractive>
         CheckTouchIntervalTime();
         if (Input.GetKeyDown(KeyCode.A))
         {
-            string savePath = "sreen" + z + ".png";
+            string savePath = "sreen" + screenshotIndex + ".png";
             ScreenCapture.CaptureScreenshot(savePath, 10);
-            z++;
+            screenshotIndex++;
         }
     }
 

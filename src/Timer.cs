@@ -6,9 +6,9 @@ public class Timer : Singleton<Timer> {
 	private long m_GameTime;
 	public long GameTime { get {return m_GameTime;} set{m_GameTime = value;} }
 
-    private long tpmeUpdateTime;
+    private long updateTime;
 
-    private float startFadingTimep;
+    private float escapePressCount;
     private bool fading;
     float time = 0;
     /// <summary>
@@ -33,7 +33,7 @@ public class Timer : Singleton<Timer> {
 			}
 		}
         // The next reset time is read as a string and parsed; invalid saved text throws here.
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        updateTime = long.Parse(Saver.GetUpdateTime());
 
 		StartCoroutine (RegisterTime ());
 		
@@ -52,14 +52,14 @@ public class Timer : Singleton<Timer> {
             {
                 // The first Escape press arms a 3-second window, and a second press inside that
                 // window calls ExitSDK on the Android activity.
-                if (startFadingTimep == 0)
+                if (escapePressCount == 0)
                 {
-                    startFadingTimep++;
+                    escapePressCount++;
                     fading = true;
                 }
                 else
                 {
-                    startFadingTimep = 0;
+                    escapePressCount = 0;
                     time = 0;
                     fading = false;
                     AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -74,7 +74,7 @@ public class Timer : Singleton<Timer> {
                 time += Time.deltaTime;
                 if (time >= 3)
                 {
-                    startFadingTimep = 0;
+                    escapePressCount = 0;
                     time = 0;
                     fading = false;
                 }
@@ -89,12 +89,12 @@ public class Timer : Singleton<Timer> {
         {
             // Advances one second per loop iteration, matching the WaitForSeconds(1) at the end.
             m_GameTime += 1;
-            if (m_GameTime >= tpmeUpdateTime)
+            if (m_GameTime >= updateTime)
             {
-                long temp = m_GameTime - tpmeUpdateTime;
+                long overdue = m_GameTime - updateTime;
                 // The number of whole days missed since the reset point, so the next reset stays
                 // aligned to the day boundary.
-                long remainder = temp / (24 * 60 * 60);
+                long missedDays = overdue / (24 * 60 * 60);
                 if (Saver.GetSignIn() >= 7)
                 {
                     //重新签到
@@ -107,10 +107,10 @@ public class Timer : Singleton<Timer> {
 
                 Saver.SetFirstShare(0);
                 Saver.SetGiftTime((int)m_GameTime + 60);
-                // Example: 2 days and 5 hours late gives remainder 2, moving the reset 3 days
+                // Example: 2 days and 5 hours late gives missedDays 2, moving the reset 3 days
                 // ahead so it lands in the future.
-                tpmeUpdateTime = tpmeUpdateTime + 24 * 60 * 60 * (remainder + 1);
-                Saver.SetUpdateTime(tpmeUpdateTime.ToString());
+                updateTime = updateTime + 24 * 60 * 60 * (missedDays + 1);
+                Saver.SetUpdateTime(updateTime.ToString());
             }
 
             yield return new WaitForSeconds(1);

@@ -36,14 +36,14 @@ public class UIAboutUs : MonoBehaviour {
 
 	private void Hide()
 	{
-		StartCoroutine (HideAinm ());
+		StartCoroutine (HideAnim ());
 	}
 	
 	/// <summary>
 	/// Waits for the 0.2s slide-out before deactivating, because a disabled object cannot keep
 	/// running this coroutine; then it returns to settings.
 	/// </summary>
-	IEnumerator HideAinm()
+	IEnumerator HideAnim()
 	{
 		plane.transform.DOLocalMove (new Vector3 (1200, 0, 0), 0.2f);
 		yield return new WaitForSeconds(0.2f);

@@ -74,20 +74,20 @@ public class UIGift : MonoBehaviour
         int lastTimerDay = Saver.GetTimer("D");
         int lastTimeH = Saver.GetTimer("H");
         int lastTimeM = Saver.GetTimer("M");
-        int lastTiemS = Saver.GetTimer("S");
+        int lastTimeS = Saver.GetTimer("S");
 
-        DateTime drightTime = DateTime.Now;
+        DateTime rightTime = DateTime.Now;
 
-        int rightTimeD = drightTime.Day;
-        int rightTimeH = drightTime.Hour;
-        int rightTimeM = drightTime.Minute;
-        int rightTimeS = drightTime.Second;
+        int rightTimeD = rightTime.Day;
+        int rightTimeH = rightTime.Hour;
+        int rightTimeM = rightTime.Minute;
+        int rightTimeS = rightTime.Second;
 
         int dayIndex = rightTimeD - lastTimerDay;
-        if (dayIndex < 0) dayIndex += DateTime.DaysInMonth(drightTime.AddMonths(-1).Year, drightTime.AddMonths(-1).Month);
+        if (dayIndex < 0) dayIndex += DateTime.DaysInMonth(rightTime.AddMonths(-1).Year, rightTime.AddMonths(-1).Month);
         int hourIndex = (rightTimeH + dayIndex * 24) - lastTimeH;
         int minIndex = (rightTimeM + hourIndex * 60) - lastTimeM;
-        int secIndex = (rightTimeS - lastTiemS) + minIndex * 60;
+        int secIndex = (rightTimeS - lastTimeS) + minIndex * 60;
 
         RemainSec = GiftNeedMin * 60 - secIndex;
 

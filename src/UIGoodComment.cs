@@ -91,10 +91,10 @@ public class UIGoodComment : MonoBehaviour {
 
 	public void Hide()
 	{
-		StartCoroutine (HideAinm ());
+		StartCoroutine (HideAnim ());
 	}
 	
-	IEnumerator HideAinm(bool IsGoTo = false,int viewType = 0)
+	IEnumerator HideAnim(bool IsGoTo = false,int viewType = 0)
 	{
 		plane.transform.DOScale (Vector2.zero,0.2f);
 		yield return new WaitForSeconds(0.2f);

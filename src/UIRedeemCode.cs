@@ -76,10 +76,10 @@ public class UIRedeemCode : MonoBehaviour
 
 	private void Hide()
 	{
-		StartCoroutine (HideAinm ());
+		StartCoroutine (HideAnim ());
 	}
 	
-	IEnumerator HideAinm()
+	IEnumerator HideAnim()
 	{
 		plane.transform.DOLocalMove (new Vector3 (1200, 0, 0), 0.2f);
 		yield return new WaitForSeconds(0.2f);

@@ -46,12 +46,12 @@ public class UISetting : MonoBehaviour
 	{
 		// The target panel opens only after the 0.2s shrink finishes and this panel is
 		// deactivated.
-		StartCoroutine (HideAinm (true,1));
+		StartCoroutine (HideAnim (true,1));
 	}
 	
 	public void OnClickAboutUs ()
 	{
-		StartCoroutine (HideAinm (true,2));
+		StartCoroutine (HideAnim (true,2));
 	}
 
 	void Loading ()
@@ -81,10 +81,10 @@ public class UISetting : MonoBehaviour
 	
 	private void Hide ()
 	{
-		StartCoroutine (HideAinm (false, 0));
+		StartCoroutine (HideAnim (false, 0));
 	}
 
-	IEnumerator HideAinm (bool IsGoTo = false, int viewType = 0)
+	IEnumerator HideAnim (bool IsGoTo = false, int viewType = 0)
 	{
 		plane.transform.DOScale (Vector2.zero, 0.2f);
 		yield return new WaitForSeconds (0.2f);

@@ -19,7 +19,7 @@ public class UISign : MonoBehaviour
     public GameObject img_videoPlane;
     public Text txt_timer;
 
-    long tpmeUpdateTime;
+    long updateTime;
     int m_day;
     public void DoubleGetSign()	
 	{
@@ -51,7 +51,7 @@ public class UISign : MonoBehaviour
 
         // Parsed with long.Parse, so a stored value that is not a plain integer throws here and
         // the panel never loads.
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        updateTime = long.Parse(Saver.GetUpdateTime());
         btn_get.GetComponent<Image>().color = Color.gray;
         btn_get.onClick.RemoveAllListeners();
         // Replaces any video listener set by HasVideo on an earlier open, so the button claims the
@@ -185,7 +185,7 @@ public class UISign : MonoBehaviour
         else
         {
             //计算时间
-            string t = Saver.TimeCycle(tpmeUpdateTime - Singleton<Timer>.Instance.GameTime);
+            string t = Saver.TimeCycle(updateTime - Singleton<Timer>.Instance.GameTime);
 
             txt_timer.text = "下一次领取：" + t;
         }

@@ -120,11 +120,11 @@ public class UI_Role : MonoBehaviour
                 distanceArr[i] = Mathf.Abs(center.transform.position.x - image[i].transform.position.x);
             }
 
-            float minDisrance = Mathf.Min(distanceArr);
+            float minDistance = Mathf.Min(distanceArr);
 
             for (int i = 0; i < image.Length; i++)
             {
-                if (minDisrance == distanceArr[i])
+                if (minDistance == distanceArr[i])
                 {
                     Constant.ROLE_INDEX = i;
                 }
@@ -145,7 +145,7 @@ public class UI_Role : MonoBehaviour
         {
             purchase_prise.SetActive(true);
             //是否拥有试用
-            if (Singleton<SDKInteractive>.Instance.HasTyrOutVideo)
+            if (Singleton<SDKInteractive>.Instance.HasTryOutVideo)
             {
                 btn_useTry.SetActive(true);
             }
@@ -192,7 +192,7 @@ public class UI_Role : MonoBehaviour
                 {
                     purchase_prise.SetActive(true);
                     //是否拥有试用
-                    if (Singleton<SDKInteractive>.Instance.HasTyrOutVideo)
+                    if (Singleton<SDKInteractive>.Instance.HasTryOutVideo)
                     {
                         btn_useTry.SetActive(true);
                     }
