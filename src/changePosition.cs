@@ -247,10 +247,10 @@ public class changePosition : MonoBehaviour {
 					
 					// At the last column the whole row has been recolored. If none of its three
 					// tiles matches the player, one random lane is set to the player's color, so
-					// every row keeps a matching tile. i*3 equals i*col because col is 3.
-					if (j == col-1 && floorBlockArray [i * col + j].tag != playerTransform.tag && floorBlockArray [i * col + j-1].tag != playerTransform.tag && floorBlockArray [i *3 + j-2].tag != playerTransform.tag){
+					// every row keeps a matching tile.
+					if (j == col-1 && floorBlockArray [i * col + j].tag != playerTransform.tag && floorBlockArray [i * col + j-1].tag != playerTransform.tag && floorBlockArray [i * col + j-2].tag != playerTransform.tag){
 						int t=Random.Range(0,col);
-						chageColor (floorBlockArray [i * 3 + t], playerTransform.tag);
+						chageColor (floorBlockArray [i * col + t], playerTransform.tag);
 					}
 					// Suppose this row's left tile is not the player's, the left tile behind is,
 					// and the right tile behind is not. Then the middle tile behind is set to the
