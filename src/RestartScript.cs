@@ -280,9 +280,9 @@ public class RestartScript : MonoBehaviour
         circle2.GetComponent<Button>().enabled = false;
         circle2.GetComponent<Animator>().speed = 0;
 
-        m_isVideoAvailable = false;
         // Cleared after RemainSec is set above, undoing the true that setter writes when the
         // remaining time is zero or less.
+        m_isVideoAvailable = false;
         InvokeRepeating("VideoCountDown", 0, 1);
     }
 

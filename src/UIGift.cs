@@ -64,32 +64,31 @@ public class UIGift : MonoBehaviour
     public bool IsGiftAvailable
     {
         get
-
         {
             if(m_isGiftAvailable)
-        {
-            return true;
-        }
+            {
+                return true;
+            }
 
-        int lastTimerDay = Saver.GetTimer("D");
-        int lastTimeH = Saver.GetTimer("H");
-        int lastTimeM = Saver.GetTimer("M");
-        int lastTimeS = Saver.GetTimer("S");
+            int lastTimerDay = Saver.GetTimer("D");
+            int lastTimeH = Saver.GetTimer("H");
+            int lastTimeM = Saver.GetTimer("M");
+            int lastTimeS = Saver.GetTimer("S");
 
-        DateTime rightTime = DateTime.Now;
+            DateTime rightTime = DateTime.Now;
 
-        int rightTimeD = rightTime.Day;
-        int rightTimeH = rightTime.Hour;
-        int rightTimeM = rightTime.Minute;
-        int rightTimeS = rightTime.Second;
+            int rightTimeD = rightTime.Day;
+            int rightTimeH = rightTime.Hour;
+            int rightTimeM = rightTime.Minute;
+            int rightTimeS = rightTime.Second;
 
-        int dayIndex = rightTimeD - lastTimerDay;
-        if (dayIndex < 0) dayIndex += DateTime.DaysInMonth(rightTime.AddMonths(-1).Year, rightTime.AddMonths(-1).Month);
-        int hourIndex = (rightTimeH + dayIndex * 24) - lastTimeH;
-        int minIndex = (rightTimeM + hourIndex * 60) - lastTimeM;
-        int secIndex = (rightTimeS - lastTimeS) + minIndex * 60;
+            int dayIndex = rightTimeD - lastTimerDay;
+            if (dayIndex < 0) dayIndex += DateTime.DaysInMonth(rightTime.AddMonths(-1).Year, rightTime.AddMonths(-1).Month);
+            int hourIndex = (rightTimeH + dayIndex * 24) - lastTimeH;
+            int minIndex = (rightTimeM + hourIndex * 60) - lastTimeM;
+            int secIndex = (rightTimeS - lastTimeS) + minIndex * 60;
 
-        RemainSec = GiftNeedMin * 60 - secIndex;
+            RemainSec = GiftNeedMin * 60 - secIndex;
 
 
             if (RemainSec >= GiftNeedMin * 60)
