@@ -47,11 +47,8 @@ public class GameManager : MonoBehaviour
 		Singleton<Sound>.Instance.PlayBg("bg_music");
 	}
 
-	/// <summary>
-	/// Despite the parameter name, true shows the waiting button and false hides it.
-	/// </summary>
-	public void setWaiting(bool close){
-		if (close) {
+	public void setWaiting(bool show){
+		if (show) {
 			waiting.gameObject.SetActive (true);
 		} else {
 			waiting.gameObject.SetActive (false);

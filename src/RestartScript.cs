@@ -306,12 +306,9 @@ public class RestartScript : MonoBehaviour
     }
     long exitAppTime;//离开app的时间
     long enterAppTime;//进入app的时间
-    /// <summary>
-    /// The parameter is the pause flag: true means going to the background, false means returning.
-    /// </summary>
-    void OnApplicationPause(bool focus)
+    void OnApplicationPause(bool pause)
     {
-        if (focus)
+        if (pause)
         {
             //app进入后台
             exitAppTime = Saver.GetNowTime();
